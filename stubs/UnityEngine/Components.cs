@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine: the components and assets that the scripts use, kept plain. Their
 // lengths (clip length, animator state length) are set by the host, as a scene's assets would.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public struct AnimatorStateInfo
@@ -28,10 +30,21 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
+        readonly Dictionary<string, float> fadingUntil = new Dictionary<string, float>();
         string playing;
 
-        public void CrossFade(string animation) => playing = animation;
-        public bool IsPlaying(string name) => playing == name;
+        /// <summary>Plays the animation; the one it replaces fades out over 0.3 s, as Unity's default.</summary>
+        public void CrossFade(string animation)
+        {
+            if (playing != null && playing != animation)
+            {
+                fadingUntil[playing] = Time.time + 0.3f;
+            }
+            playing = animation;
+        }
+
+        public bool IsPlaying(string name) =>
+            name == playing || (fadingUntil.TryGetValue(name, out var until) && Time.time < until);
     }
 
     public class AudioClip : Object
