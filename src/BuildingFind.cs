@@ -21,9 +21,8 @@ public class BuildingFind : MonoBehaviour
     void Update()
     {
         Ray laser = cam.ScreenPointToRay(AimPos);
-        // Uses direction only, ignoring ray origin, so the dot sits 30 units from the world
-        // origin.
-        TargetPos = laser.direction * dist;
+        // The dot sits 30 units along the ray from the camera.
+        TargetPos = laser.origin + laser.direction * dist;
         LaserDot.transform.position = TargetPos;
 
         Debug.DrawRay(laser.origin, laser.direction * dist, Color.yellow);

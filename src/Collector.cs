@@ -46,8 +46,9 @@ public class Collector : MonoBehaviour
         // An empty Btn gives 0, so the door opens on the first frame.
         TotalSearch = Btn.Length;
         FoundNo = 0;
-        // Clears values set in the inspector, so each load starts with nothing marked.
+        // Clears values set in the inspector, then shows the board saved before the last load.
         DisableBuildings();
+        RefreshMarkers();
         iSelectCount = 0;
         AimSpriteR = Aim.gameObject.GetComponent<SpriteRenderer>();
     }

@@ -18,13 +18,11 @@ public class FairyAni1 : MonoBehaviour
         TriggerObject3.gameObject.SetActive(true);
         TriggerObject4.gameObject.SetActive(false);
         ani = GetComponent<Animation>();
-
+        StartCoroutine(AniPlay());
     }
 
     void Update()
     {
-        // Starts a new coroutine every frame, so many overlapping copies run at once.
-        StartCoroutine(AniPlay());
     }
     /// <summary>
     /// 小精靈播放動畫 向前~飛行

@@ -52,6 +52,6 @@ public class FairyAni2 : MonoBehaviour
 
     public void ActiveObject1()
     {
-        
+        TriggerObject1.gameObject.SetActive(true);
     }
 }

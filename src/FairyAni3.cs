@@ -13,13 +13,11 @@ public class FairyAni3 : MonoBehaviour
     void Start()
     {
         ani = GetComponent<Animation>();
-
+        StartCoroutine(AniPlay());
     }
 
     void Update()
     {
-        // A fresh coroutine starts every frame, so copies overlap and repeat these steps.
-        StartCoroutine(AniPlay());
     }
     /// <summary>
     /// 小精靈播放動畫 向前~飛行
@@ -44,5 +42,6 @@ public class FairyAni3 : MonoBehaviour
 
     public void ActiveObject1()
     {
+        TriggerObject1.gameObject.SetActive(true);
     }
 }

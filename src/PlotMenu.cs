@@ -71,6 +71,7 @@ public class PlotMenu : MonoBehaviour
         //這邊的Mask意思是忽略Layer 8圖層中的Object 所以要做~
         layerMask = ~layerMask;
         RaycastHit hit;
+        DisableAllBtn();
         // The ray runs along this object's local forward with no length limit, so any collider
         // ahead that is not on layer 8 can block the options.
         if (Physics.Raycast(transform.position, transform.TransformDirection(Vector3.forward), out hit, Mathf.Infinity, layerMask))
@@ -282,19 +283,19 @@ public class PlotMenu : MonoBehaviour
         else
         {
             Debug.DrawRay(transform.position, transform.TransformDirection(Vector3.forward) * 1000, Color.white);
-            // The aim animation is only cleared when the ray hits nothing at all; a highlighted
-            // button sprite is not reset here.
+            // The aim animation is only cleared when the ray hits nothing at all.
             aniAim.SetBool("bAim", false);
         }
     }
     /// <summary>
-    /// Sets Btn1 to Btn3 back to sprite index 0; Btn4 is not included.
+    /// Sets Btn1 to Btn4 back to sprite index 0.
     /// </summary>
     void DisableAllBtn()
     {
         BtnSpriteR1.sprite = BtnSprites1[0];
         BtnSpriteR2.sprite = BtnSprites2[0];
         BtnSpriteR3.sprite = BtnSprites3[0];
+        BtnSpriteR4.sprite = BtnSprites4[0];
     }
     void RemoveClones()
     {

@@ -23,4 +23,55 @@ public class TitleMenuTests
         Assert.Equal(new[] { 40 }, EngineLoop.LoadedScenes);
         Assert.Equal(40, SceneManager.GetActiveScene().buildIndex);
     }
+
+    [Theory]
+    [InlineData("BTN1", 1)]
+    [InlineData("BTN3", 41)]
+    [InlineData("關於", 39)]
+    [InlineData("離開", null)]
+    public void EachOptionActsOnItsTag(string option, int? buildIndex)
+    {
+        EngineLoop.Reset();
+        TitleMenu.Gaze(TitleMenu.Build(), option);
+        TitleMenu.Run(15);
+        Assert.Equal(buildIndex, Host.Loaded);
+        Assert.Equal(buildIndex == null, EngineLoop.QuitRequested);
+    }
+
+    [Fact]
+    public void HighlightShowsOnlyWhileGazed()
+    {
+        EngineLoop.Reset();
+        var menu = TitleMenu.Build();
+        var exit = menu.Btn4.GetComponent<SpriteRenderer>();
+        var start = menu.Btn1.GetComponent<SpriteRenderer>();
+        TitleMenu.Gaze(menu, "離開");
+        Host.Frames(10);
+        Assert.Same(menu.BtnSprites4[1], exit.sprite);
+        TitleMenu.Gaze(menu, "BTN1");
+        Host.Frames(1);
+        Assert.Same(menu.BtnSprites4[0], exit.sprite);
+        Assert.Same(menu.BtnSprites1[1], start.sprite);
+        TitleMenu.Gaze(menu, "");
+        Host.Frames(1);
+        Assert.Same(menu.BtnSprites1[0], start.sprite);
+    }
+
+    [Fact]
+    public void AnotherOptionRestartsTheDwellAndAMissKeepsIt()
+    {
+        EngineLoop.Reset();
+        var menu = TitleMenu.Build();
+        TitleMenu.Gaze(menu, "BTN1");
+        Host.Frames(60);
+        TitleMenu.Gaze(menu, "BTN3");
+        Host.Frames(60);
+        TitleMenu.Gaze(menu, "");
+        Host.Frames(20);
+        TitleMenu.Gaze(menu, "BTN3");
+        Host.Frames(41);
+        Assert.Equal(0, menu.Status);
+        Host.Frames(1);
+        Assert.Equal(1, menu.Status);
+    }
 }
