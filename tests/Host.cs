@@ -47,6 +47,12 @@ static class Host
         return audio;
     }
 
+    public static MonoBehaviour Add(GameObject owner, System.Type script) =>
+        (MonoBehaviour)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(script).Invoke(owner, null);
+
+    public static void Call(object script, string method, params object[] args) =>
+        script.GetType().GetMethod(method).Invoke(script, args);
+
     /// <summary>Sets a script's field by name, as the scene's inspector values do.</summary>
     public static void Set(object script, string field, object value) =>
         script.GetType().GetField(field).SetValue(script, value);
