@@ -67,6 +67,6 @@ namespace UnityEngine.SceneManagement
             return loaded;
         }
 
-        internal static void Reset() => active = 0;
+        internal static void Reset() => (active, pending) = (0, null);
     }
 }
