@@ -9,8 +9,8 @@ public class UpdateBoard : MonoBehaviour
     public GameObject[] Box;
     public GameObject[] Marker;
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs before every Start, so Collector.Start shows the saved markers after this reset
+    void Awake()
     {
         int n;
         // Marker must be at least as long as Box, or this loop throws.

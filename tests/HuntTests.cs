@@ -4,13 +4,13 @@ using Xunit;
 
 public class HuntTests
 {
-    /// <summary>The hunt scene: the Board first, then the gaze camera, the door and two targets.</summary>
+    /// <summary>The hunt scene: the gaze camera first, then the Board, the door and two targets.</summary>
     static (Collector hunt, UpdateBoard board) Build(int slots)
     {
+        var hunt = new GameObject("Camera").AddComponent<Collector>();
         var board = new GameObject("Board").AddComponent<UpdateBoard>();
         board.Box = Enumerable.Range(0, 33).Select(i => new GameObject("Box" + i)).ToArray();
         board.Marker = Enumerable.Range(0, 33).Select(i => new GameObject("Marker" + i)).ToArray();
-        var hunt = new GameObject("Camera").AddComponent<Collector>();
         hunt.Aim = new GameObject("Aim");
         hunt.Aim.AddComponent<SpriteRenderer>();
         hunt.AimSprites = TitleMenu.Sprites("aim");
