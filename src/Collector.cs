@@ -35,8 +35,8 @@ public class Collector : MonoBehaviour
     /// </summary>
     public bool[] bBuilding;
     /// <summary>
-    /// Frames spent aimed at listed tags. It is not reset when the ray misses or moves to another
-    /// tag, so partial aiming carries over.
+    /// Frames spent aimed at listed tags. It is reset when the ray misses or hits an unlisted tag,
+    /// but not when it moves to another listed tag.
     /// </summary>
     public int iSelectCount;
     public GameObject Board;
@@ -67,16 +67,17 @@ public class Collector : MonoBehaviour
         {
             Debug.DrawRay(transform.position, transform.TransformDirection(Vector3.forward) * hit.distance, Color.yellow);
             Debug.Log(hit.transform.gameObject.tag.ToString());
-            // Tags must match these strings exactly. A tag with no case leaves the sprite and
-            // iSelectCount as they were.
+            // Tags must match these strings exactly. A tag with no case leaves the sprite as it was
+            // and resets iSelectCount.
             switch(hit.transform.gameObject.tag.ToString())
             {
                 case "行政樓":
                      AimSpriteR.sprite = AimSprites[1];
-                     // Each completed aim adds to FoundNo, including another one on an already
-                     // marked building. Holding the aim on one target therefore keeps raising it.
+                     // A completed aim adds to FoundNo only while its Btn slot is still shown (a null
+                     // slot always counts), so holding the aim on a marked target does not raise it.
                      if (iSelectCount > ShootWait)
                      {
+                        if (Btn[0] == null || Btn[0].activeSelf) FoundNo++;
                         // Btn slot numbers repeat across tags and are independent of the bBuilding
                         // id. The slot must exist in Btn, and a null entry is skipped.
                         if (Btn[0] != null)
@@ -89,7 +90,6 @@ public class Collector : MonoBehaviour
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(6);
                         // Reset so the next mark needs a full wait of its own.
                         iSelectCount = 0;
-                        FoundNo++;
                 
                      } else {
                         iSelectCount++;
@@ -101,6 +101,7 @@ public class Collector : MonoBehaviour
                     AimSpriteR.sprite = AimSprites[1];
                     if (iSelectCount > ShootWait)
                      {
+                        if (Btn[1] == null || Btn[1].activeSelf) FoundNo++;
                         if (Btn[1] != null)
                         {
                             Btn[1].gameObject.SetActive(false);
@@ -108,7 +109,6 @@ public class Collector : MonoBehaviour
                          bBuilding[8] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(8);
                         iSelectCount  = 0;
-                         FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -118,6 +118,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                     if (iSelectCount > ShootWait)
                      {
+                        if (Btn[2] == null || Btn[2].activeSelf) FoundNo++;
                         if (Btn[2] != null)
                         {
                             Btn[2].gameObject.SetActive(false);
@@ -125,7 +126,6 @@ public class Collector : MonoBehaviour
                          bBuilding[5] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(5);
                         iSelectCount = 0;
-                         FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -135,6 +135,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                      if (iSelectCount > ShootWait) 
                      {  
+                        if (Btn[3] == null || Btn[3].activeSelf) FoundNo++;
                         if (Btn[3] != null)
                         {
                             Btn[3].gameObject.SetActive(false);
@@ -142,7 +143,6 @@ public class Collector : MonoBehaviour
                         bBuilding[0] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(0);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -154,6 +154,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                      if (iSelectCount > ShootWait)
                      {
+                        if (Btn[0] == null || Btn[0].activeSelf) FoundNo++;
                         if (Btn[0] != null)
                         {
                             Btn[0].gameObject.SetActive(false);
@@ -161,7 +162,6 @@ public class Collector : MonoBehaviour
                         bBuilding[27] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(27);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -171,6 +171,7 @@ public class Collector : MonoBehaviour
                     AimSpriteR.sprite = AimSprites[1];
                     if (iSelectCount > ShootWait)
                     {
+                        if (Btn[1] == null || Btn[1].activeSelf) FoundNo++;
                         if (Btn[1] != null)
                         {
                             Btn[1].gameObject.SetActive(false);
@@ -178,7 +179,6 @@ public class Collector : MonoBehaviour
                          bBuilding[28] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(28);
                         iSelectCount = 0;
-                         FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -188,6 +188,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                     if (iSelectCount > ShootWait)
                      {
+                        if (Btn[2] == null || Btn[2].activeSelf) FoundNo++;
                         if (Btn[2] != null)
                         {
                             Btn[2].gameObject.SetActive(false);
@@ -195,7 +196,6 @@ public class Collector : MonoBehaviour
                          bBuilding[1] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(1);
                         iSelectCount = 0;
-                         FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -205,6 +205,7 @@ public class Collector : MonoBehaviour
                     AimSpriteR.sprite = AimSprites[1];
                     if (iSelectCount > ShootWait)
                      {
+                        if (Btn[0] == null || Btn[0].activeSelf) FoundNo++;
                         if (Btn[0] != null)
                         {
                             Btn[0].gameObject.SetActive(false);
@@ -212,7 +213,6 @@ public class Collector : MonoBehaviour
                         bBuilding[29] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(29);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -222,6 +222,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                      if (iSelectCount > ShootWait)
                      {
+                        if (Btn[1] == null || Btn[1].activeSelf) FoundNo++;
                         if (Btn[1] != null)
                         {
                             Btn[1].gameObject.SetActive(false);
@@ -229,7 +230,6 @@ public class Collector : MonoBehaviour
                         bBuilding[31] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(31);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -239,6 +239,7 @@ public class Collector : MonoBehaviour
                     AimSpriteR.sprite = AimSprites[1];
                     if (iSelectCount > ShootWait)
                      {
+                        if (Btn[2] == null || Btn[2].activeSelf) FoundNo++;
                         if (Btn[2] != null)
                         {
                             Btn[2].gameObject.SetActive(false);
@@ -247,7 +248,6 @@ public class Collector : MonoBehaviour
                         Debug.Log("SetMaker:32");
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(32);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -257,6 +257,7 @@ public class Collector : MonoBehaviour
                     AimSpriteR.sprite = AimSprites[1];
                     if (iSelectCount > ShootWait)
                      {  
+                        if (Btn[3] == null || Btn[3].activeSelf) FoundNo++;
                         if (Btn[3] != null)
                         {
                             Btn[3].gameObject.SetActive(false);
@@ -264,7 +265,6 @@ public class Collector : MonoBehaviour
                         bBuilding[9] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(9);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -274,6 +274,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                     if (iSelectCount > ShootWait)
                      {
+                        if (Btn[4] == null || Btn[4].activeSelf) FoundNo++;
                         if (Btn[4] != null)
                         {
                             Btn[4].gameObject.SetActive(false);
@@ -281,7 +282,6 @@ public class Collector : MonoBehaviour
                         bBuilding[7] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(7);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -291,6 +291,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                      if (iSelectCount > ShootWait)
                      {
+                        if (Btn[0] == null || Btn[0].activeSelf) FoundNo++;
                         if (Btn[0] != null)
                         {
                             Btn[0].gameObject.SetActive(false);
@@ -298,7 +299,6 @@ public class Collector : MonoBehaviour
                         bBuilding[2] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(2);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -308,6 +308,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                      if (iSelectCount > ShootWait)
                      {
+                        if (Btn[1] == null || Btn[1].activeSelf) FoundNo++;
                         if (Btn[1] != null)
                         {
                             Btn[1].gameObject.SetActive(false);
@@ -315,7 +316,6 @@ public class Collector : MonoBehaviour
                         bBuilding[3] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(3);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -325,6 +325,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                      if (iSelectCount > ShootWait)
                      {
+                        if (Btn[2] == null || Btn[2].activeSelf) FoundNo++;
                         if (Btn[2] != null)
                         {
                             Btn[2].gameObject.SetActive(false);
@@ -332,7 +333,6 @@ public class Collector : MonoBehaviour
                         bBuilding[20] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(20);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -342,6 +342,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                      if (iSelectCount > ShootWait)
                      {
+                        if (Btn[0] == null || Btn[0].activeSelf) FoundNo++;
                         if (Btn[0] != null)
                         {
                             Btn[0].gameObject.SetActive(false);
@@ -349,7 +350,6 @@ public class Collector : MonoBehaviour
                         bBuilding[15] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(15);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -359,6 +359,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                      if (iSelectCount > ShootWait)
                      {
+                        if (Btn[1] == null || Btn[1].activeSelf) FoundNo++;
                         if (Btn[1] != null)
                         {
                             Btn[1].gameObject.SetActive(false);
@@ -366,7 +367,6 @@ public class Collector : MonoBehaviour
                         bBuilding[21] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(21);
                       iSelectCount = 0;
-                      FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -376,6 +376,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                      if (iSelectCount > ShootWait)
                      {
+                        if (Btn[0] == null || Btn[0].activeSelf) FoundNo++;
                         if (Btn[0] != null)
                         {
                             Btn[0].gameObject.SetActive(false);
@@ -383,7 +384,6 @@ public class Collector : MonoBehaviour
                         bBuilding[10] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(10);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -393,6 +393,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                      if (iSelectCount > ShootWait)
                      {
+                        if (Btn[1] == null || Btn[1].activeSelf) FoundNo++;
                         if (Btn[1] != null)
                         {
                             Btn[1].gameObject.SetActive(false);
@@ -400,7 +401,6 @@ public class Collector : MonoBehaviour
                         bBuilding[17] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(17);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -410,6 +410,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                      if (iSelectCount > ShootWait)
                      {
+                        if (Btn[0] == null || Btn[0].activeSelf) FoundNo++;
                         if (Btn[0] != null)
                         {
                             Btn[0].gameObject.SetActive(false);
@@ -417,7 +418,6 @@ public class Collector : MonoBehaviour
                         bBuilding[14] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(14);
                       iSelectCount = 0;
-                      FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -427,6 +427,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                     if (iSelectCount > ShootWait)
                      {
+                        if (Btn[1] == null || Btn[1].activeSelf) FoundNo++;
                         if (Btn[1] != null)
                         {
                             Btn[1].gameObject.SetActive(false);
@@ -434,7 +435,6 @@ public class Collector : MonoBehaviour
                          bBuilding[13] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(13);
                       iSelectCount = 0;
-                     FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -445,6 +445,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                      if (iSelectCount > ShootWait)
                      {
+                        if (Btn[2] == null || Btn[2].activeSelf) FoundNo++;
                         if (Btn[2] != null)
                         {
                             Btn[2].gameObject.SetActive(false);
@@ -452,7 +453,6 @@ public class Collector : MonoBehaviour
                         bBuilding[22] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(22);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -462,6 +462,7 @@ public class Collector : MonoBehaviour
                     AimSpriteR.sprite = AimSprites[1];
                     if (iSelectCount > ShootWait)
                      {
+                        if (Btn[3] == null || Btn[3].activeSelf) FoundNo++;
                         if (Btn[3] != null)
                         {
                             Btn[3].gameObject.SetActive(false);
@@ -469,7 +470,6 @@ public class Collector : MonoBehaviour
                         bBuilding[23] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(23);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -479,6 +479,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                      if (iSelectCount > ShootWait)
                      {
+                        if (Btn[4] == null || Btn[4].activeSelf) FoundNo++;
                         if (Btn[4] != null)
                         {
                             Btn[4].gameObject.SetActive(false);
@@ -486,7 +487,6 @@ public class Collector : MonoBehaviour
                         bBuilding[24] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(24);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -496,6 +496,7 @@ public class Collector : MonoBehaviour
                     AimSpriteR.sprite = AimSprites[1];
                     if (iSelectCount > ShootWait)
                      {
+                        if (Btn[5] == null || Btn[5].activeSelf) FoundNo++;
                         // Slot 5 means Btn needs at least six entries in any scene using this tag.
                         if (Btn[5] != null)
                         {
@@ -504,7 +505,6 @@ public class Collector : MonoBehaviour
                         bBuilding[25] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(25);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -514,6 +514,7 @@ public class Collector : MonoBehaviour
                     AimSpriteR.sprite = AimSprites[1];
                     if (iSelectCount > ShootWait)
                      {
+                        if (Btn[0] == null || Btn[0].activeSelf) FoundNo++;
                         if (Btn[0] != null)
                         {
                             Btn[0].gameObject.SetActive(false);
@@ -521,7 +522,6 @@ public class Collector : MonoBehaviour
                         bBuilding[12] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(12);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -531,6 +531,7 @@ public class Collector : MonoBehaviour
                     AimSpriteR.sprite = AimSprites[1];
                     if (iSelectCount > ShootWait)
                      {
+                        if (Btn[1] == null || Btn[1].activeSelf) FoundNo++;
                         if (Btn[1] != null)
                         {
                             Btn[1].gameObject.SetActive(false);
@@ -538,7 +539,6 @@ public class Collector : MonoBehaviour
                         bBuilding[4] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(4);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -548,6 +548,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                      if (iSelectCount > ShootWait)
                      {
+                        if (Btn[0] == null || Btn[0].activeSelf) FoundNo++;
                         if (Btn[0] != null)
                         {
                             Btn[0].gameObject.SetActive(false);
@@ -555,7 +556,6 @@ public class Collector : MonoBehaviour
                         bBuilding[11] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(11);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -565,6 +565,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                      if (iSelectCount > ShootWait)
                      {
+                        if (Btn[1] == null || Btn[1].activeSelf) FoundNo++;
                         if (Btn[1] != null)
                         {
                             Btn[1].gameObject.SetActive(false);
@@ -572,7 +573,6 @@ public class Collector : MonoBehaviour
                         bBuilding[26] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(26);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -582,6 +582,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                      if (iSelectCount > ShootWait)
                      {
+                        if (Btn[0] == null || Btn[0].activeSelf) FoundNo++;
                         if (Btn[0] != null)
                         {
                             Btn[0].gameObject.SetActive(false);
@@ -589,7 +590,6 @@ public class Collector : MonoBehaviour
                         bBuilding[16] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(16);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -599,6 +599,7 @@ public class Collector : MonoBehaviour
                      AimSpriteR.sprite = AimSprites[1];
                      if (iSelectCount > ShootWait)
                      {
+                        if (Btn[1] == null || Btn[1].activeSelf) FoundNo++;
                         if (Btn[1] != null)
                         {
                             Btn[1].gameObject.SetActive(false);
@@ -606,7 +607,6 @@ public class Collector : MonoBehaviour
                         bBuilding[18] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(18);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -616,6 +616,7 @@ public class Collector : MonoBehaviour
                     AimSpriteR.sprite = AimSprites[1];
                     if (iSelectCount > ShootWait)
                      {
+                        if (Btn[2] == null || Btn[2].activeSelf) FoundNo++;
                         if (Btn[2] != null)
                         {
                             Btn[2].gameObject.SetActive(false);
@@ -623,7 +624,6 @@ public class Collector : MonoBehaviour
                         bBuilding[19] = true;
                         Board.gameObject.GetComponent<UpdateBoard>().SetMarker(19);
                         iSelectCount = 0;
-                        FoundNo++;
                      } else {
                         iSelectCount++;
                     }
@@ -654,12 +654,17 @@ public class Collector : MonoBehaviour
                         iSelectCount++;
                     }
                     break;
+
+                default:
+                    iSelectCount = 0;
+                    break;
             }
         } else
         {
             Debug.DrawRay(transform.position, transform.TransformDirection(Vector3.forward) * 1000, Color.white);
-            // Only a miss restores the idle sprite, and iSelectCount keeps its value.
+            // Only a miss restores the idle sprite; the aim count starts over.
             AimSpriteR.sprite = AimSprites[0];
+            iSelectCount = 0;
         }
         // Checked every frame, even on a miss. The door is only ever activated here and is never
         // hidden again.

@@ -24,6 +24,19 @@ static class Host
     /// <summary>The build index loaded since Reset, or null when none has loaded.</summary>
     public static int? Loaded => EngineLoop.LoadedScenes.Count > 0 ? EngineLoop.LoadedScenes.Last() : null;
 
+    /// <summary>Two brief glances at the target, the first ended by an untagged object and the second by nothing.</summary>
+    public static void Glances(Component eye, GameObject target)
+    {
+        foreach (var away in new[] { Box("Untagged", new Vector3(0, -5, 10)), null })
+        {
+            TitleMenu.Look(eye, target);
+            Frames(60);
+            TitleMenu.Look(eye, away);
+            Frames(1);
+        }
+        TitleMenu.Look(eye, target);
+    }
+
     /// <summary>An object with a box collider at the given position.</summary>
     public static GameObject Box(string tag, Vector3 position, bool isTrigger = false)
     {

@@ -30,7 +30,7 @@ public class HuntTests
     public void HeldBuildingIsMarkedAndTheDoorSavesTheBoard()
     {
         EngineLoop.Reset();
-        var (hunt, board) = Build(1);
+        var (hunt, board) = Build(2);
         TitleMenu.Look(hunt, Find("行政樓"));
         Host.Frames(101);
         Assert.Equal(0, hunt.FoundNo);
@@ -40,6 +40,12 @@ public class HuntTests
         Assert.False(board.Box[6].activeSelf);
         Assert.True(board.Marker[6].activeSelf);
         Assert.Equal(1, hunt.FoundNo);
+        Host.Frames(204);
+        Assert.Equal(1, hunt.FoundNo);
+        Assert.False(hunt.Door.activeSelf);
+        TitleMenu.Look(hunt, Host.Box("校醫院", new Vector3(-10, 0, 0)));
+        Host.Frames(102);
+        Assert.Equal(2, hunt.FoundNo);
         Assert.True(hunt.Door.activeSelf);
 
         PlayerPrefs.SetInt("B0", 1);
@@ -70,8 +76,8 @@ public class HuntTests
         TitleMenu.Look(hunt, null);
         Host.Frames(10);
         Assert.Same(hunt.AimSprites[0], aim.sprite);
-        TitleMenu.Look(hunt, Find("行政樓"));
-        Host.Frames(41);
+        Host.Glances(hunt, Find("行政樓"));
+        Host.Frames(101);
         Assert.Equal(0, hunt.FoundNo);
         Host.Frames(1);
         Assert.Equal(1, hunt.FoundNo);
