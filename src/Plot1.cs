@@ -267,6 +267,7 @@ public class Plot1 : MonoBehaviour
                     break;
 
                 default:
+                    iBtnSelect = 0;
                     break;
 			}
 		}
@@ -274,6 +275,7 @@ public class Plot1 : MonoBehaviour
 		{
             Debug.DrawRay(transform.position, transform.TransformDirection(Vector3.forward) * 1000f, Color.white);
             aniAim.SetBool("bAim", false);
+            iBtnSelect = 0;
 		}
 		//----------------------------------------------------
     }

@@ -283,6 +283,7 @@ public class Plot10 : MonoBehaviour
                     }
                     break;
                 default:
+                    iBtnSelect = 0;
                     break;
             }
         }
@@ -290,6 +291,7 @@ public class Plot10 : MonoBehaviour
         {
             Debug.DrawRay(transform.position, transform.TransformDirection(Vector3.forward) * 1000f, Color.white);
             aniAim.SetBool("bAim", false);
+            iBtnSelect = 0;
         }
         //----------------------------------------------------
     }

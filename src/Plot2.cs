@@ -104,6 +104,7 @@ public class Plot2 : MonoBehaviour
                     break;
 
                 default:
+                    iBtnSelect = 0;
                     break;
             }
         }
@@ -111,6 +112,7 @@ public class Plot2 : MonoBehaviour
         {
             Debug.DrawRay(transform.position, transform.TransformDirection(Vector3.forward) * 1000f, Color.white);
             aniAim.SetBool("bAim", false);
+            iBtnSelect = 0;
         }
         //----------------------------------------------------
     }

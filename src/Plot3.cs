@@ -188,15 +188,17 @@ public class Plot3 : MonoBehaviour
                     break;
 
                 default:
+                    iBtnSelect = 0;
                     break;
             }
         }
         else
         {
             Debug.DrawRay(transform.position, transform.TransformDirection(Vector3.forward) * 1000f, Color.white);
-            // On a miss the selection is kept, so looking back at the same target continues the
-            // earlier count.
+            // On a miss the selection is cleared, so looking back at the same target starts a new
+            // count.
             aniAim.SetBool("bAim", false);
+            iBtnSelect = 0;
         }
         //----------------------------------------------------
     }

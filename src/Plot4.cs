@@ -94,8 +94,8 @@ using UnityEngine;
 
                         BtnSpriteR1.sprite = BtnSprites1[1];
 
-                        // Looking at a different target restarts the hold count at 1; looking away
-                        // at untagged objects keeps the count, so a return resumes it.
+                        // Looking at a different target, at an untagged object or at nothing
+                        // restarts the hold count at 1.
                         if (iBtnSelect != 1)
                         {
                             iBtnSelect = 1;
@@ -262,6 +262,7 @@ using UnityEngine;
                     break;
 
                 default:
+                    iBtnSelect = 0;
                     break;
             }
         }
@@ -271,6 +272,7 @@ using UnityEngine;
             // Only a full miss clears the aim animation; hitting an untagged object or a locked
             // option leaves it unchanged.
             aniAim.SetBool("bAim", false);
+            iBtnSelect = 0;
         }
 
 

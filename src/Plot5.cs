@@ -84,8 +84,7 @@ using UnityEngine;
 
                         BtnSpriteR1.sprite = BtnSprites1[1];
 
-                        // A switch of target restarts the count; a miss or an unknown tag leaves
-                        // it as is.
+                        // A switch of target, a miss or an unknown tag restarts the count.
                         if (iBtnSelect != 1)
                         {
                             iBtnSelect = 1;
@@ -249,6 +248,7 @@ using UnityEngine;
                     break;
 
                 default:
+                    iBtnSelect = 0;
                     break;
             }
         }
@@ -257,6 +257,7 @@ using UnityEngine;
             Debug.DrawRay(transform.position, transform.TransformDirection(Vector3.forward) * 1000, Color.white);
             // The aim animation clears only when the ray hits nothing at all.
             aniAim.SetBool("bAim", false);
+            iBtnSelect = 0;
         }
 
 

@@ -250,6 +250,7 @@ using UnityEngine;
                     break;
 
                 default:
+                    iBtnSelect = 0;
                     break;
             }
         }
@@ -258,6 +259,7 @@ using UnityEngine;
             Debug.DrawRay(transform.position, transform.TransformDirection(Vector3.forward) * 1000, Color.white);
             // Only a complete miss turns off the aim animation.
             aniAim.SetBool("bAim", false);
+            iBtnSelect = 0;
         }
 
 

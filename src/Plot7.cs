@@ -94,7 +94,7 @@ public class Plot7 : MonoBehaviour
 
                         BtnSpriteR1.sprite = BtnSprites1[1];
 
-                        // Switching targets restarts the count from 1; misses do not reset it.
+                        // Switching targets or looking away restarts the count from 1.
                         if (iBtnSelect != 1)
                         {
                             iBtnSelect = 1;
@@ -271,6 +271,7 @@ public class Plot7 : MonoBehaviour
                     break;
 
                 default:
+                    iBtnSelect = 0;
                     break;
             }
         }
@@ -279,6 +280,7 @@ public class Plot7 : MonoBehaviour
             Debug.DrawRay(transform.position, transform.TransformDirection(Vector3.forward) * 1000, Color.white);
             // The aim animation clears only when the ray hits nothing.
             aniAim.SetBool("bAim", false);
+            iBtnSelect = 0;
         }
 
 

@@ -97,9 +97,8 @@ public class PlotMenu : MonoBehaviour
                         }
                         else
                         {
-                            // The count only rises while the same tag stays under the ray; hitting
-                            // an untagged object does not reset it, and only a miss or another
-                            // option changes it.
+                            // The count only rises while the same tag stays under the ray; a miss,
+                            // an untagged object or another option starts it over.
                             if (iSelectCount > ShootWait)
                             {
                                 // Before a new shot, the old one and every object whose name
@@ -278,6 +277,9 @@ public class PlotMenu : MonoBehaviour
                     {
                         break;
                     }
+                default:
+                    iBtnSelect = 0;
+                    break;
             }
         }
         else
@@ -285,6 +287,7 @@ public class PlotMenu : MonoBehaviour
             Debug.DrawRay(transform.position, transform.TransformDirection(Vector3.forward) * 1000, Color.white);
             // The aim animation is only cleared when the ray hits nothing at all.
             aniAim.SetBool("bAim", false);
+            iBtnSelect = 0;
         }
     }
     /// <summary>

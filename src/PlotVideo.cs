@@ -84,12 +84,16 @@ public class PlotVideo : MonoBehaviour
                     {
                         break;
                     }
+                default:
+                    iBtnSelect = 0;
+                    break;
             }
         }
         else
         {
             Debug.DrawRay(transform.position, transform.TransformDirection(Vector3.forward) * 1000, Color.white);
             aniAim.SetBool("bAim", false);
+            iBtnSelect = 0;
         }
     }
     void DisableAllBtn()

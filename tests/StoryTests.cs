@@ -99,7 +99,7 @@ public class StoryTests
     {
         EngineLoop.Reset();
         var (plot, stages) = Build(script, script == typeof(Plot2) ? "DOOR2TO1" : "BACKHOME");
-        TitleMenu.Look(plot, stages[0][0]);
+        Host.Glances(plot, stages[0][0]);
         Host.Frames(hold + 1);
         Assert.Equal(0, Status(plot));
         Host.Frames(1);
@@ -146,8 +146,10 @@ public class StoryTests
         var sign = Host.Box("主選單", new Vector3(0, 5, 10));
         Host.Frames(1);
         Host.Set(plot, "Status", 3);
-        TitleMenu.Look(plot, sign);
-        Host.Frames(102);
+        Host.Glances(plot, sign);
+        Host.Frames(101);
+        Assert.Null(Host.Loaded);
+        Host.Frames(1);
         Assert.Equal(buildIndex, Host.Loaded);
     }
 

@@ -58,18 +58,14 @@ public class TitleMenuTests
     }
 
     [Fact]
-    public void AnotherOptionRestartsTheDwellAndAMissKeepsIt()
+    public void AnotherOptionOrAGlanceAwayRestartsTheDwell()
     {
         EngineLoop.Reset();
         var menu = TitleMenu.Build();
         TitleMenu.Gaze(menu, "BTN1");
         Host.Frames(60);
-        TitleMenu.Gaze(menu, "BTN3");
-        Host.Frames(60);
-        TitleMenu.Gaze(menu, "");
-        Host.Frames(20);
-        TitleMenu.Gaze(menu, "BTN3");
-        Host.Frames(41);
+        Host.Glances(menu, menu.Btn3);
+        Host.Frames(101);
         Assert.Equal(0, menu.Status);
         Host.Frames(1);
         Assert.Equal(1, menu.Status);
