@@ -104,7 +104,7 @@ public class Plot1 : MonoBehaviour
                                 }
                                 // The effect starts at the gaze origin, and when it carries an
                                 // RFX1_Target it is aimed at the chosen button.
-                                currentInstance = Instantiate(Prefab) as GameObject;
+                                currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
                                 RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
                                 if (rtam != null) rtam.Target = Btn1;
@@ -138,7 +138,7 @@ public class Plot1 : MonoBehaviour
                                     Destroy(currentInstance);
                                     RemoveClones();
                                 }
-                                currentInstance = Instantiate(Prefab) as GameObject;
+                                currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
                                 RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
                                 if (rtam != null) rtam.Target = Btn2;
@@ -169,7 +169,7 @@ public class Plot1 : MonoBehaviour
                                     Destroy(currentInstance);
                                     RemoveClones();
                                 }
-                                currentInstance = Instantiate(Prefab) as GameObject;
+                                currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
                                 RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
                                 if (rtam != null) rtam.Target = Btn3;
@@ -203,7 +203,7 @@ public class Plot1 : MonoBehaviour
                                     Destroy(currentInstance);
                                     RemoveClones();
                                 }
-                                currentInstance = Instantiate(Prefab) as GameObject;
+                                currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
                                 RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
                                 if (rtam != null) rtam.Target = Btn4;
@@ -235,7 +235,7 @@ public class Plot1 : MonoBehaviour
                                     Destroy(currentInstance);
                                     RemoveClones();
                                 }
-                                currentInstance = Instantiate(Prefab) as GameObject;
+                                currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
                                 RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
                                 if (rtam != null) rtam.Target = Btn5;

@@ -91,7 +91,7 @@ public class Plot10 : MonoBehaviour
                                     Destroy(currentInstance);
                                     RemoveClones();
                                 }
-                                currentInstance = Instantiate(Prefab) as GameObject;
+                                currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
                                 RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
                                 if (rtam != null) rtam.Target = Btn1;
@@ -122,7 +122,7 @@ public class Plot10 : MonoBehaviour
                                     Destroy(currentInstance);
                                     RemoveClones();
                                 }
-                                currentInstance = Instantiate(Prefab) as GameObject;
+                                currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
                                 RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
                                 if (rtam != null) rtam.Target = Btn2;
@@ -153,7 +153,7 @@ public class Plot10 : MonoBehaviour
                                     Destroy(currentInstance);
                                     RemoveClones();
                                 }
-                                currentInstance = Instantiate(Prefab) as GameObject;
+                                currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
                                 RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
                                 if (rtam != null) rtam.Target = Btn3;
@@ -185,7 +185,7 @@ public class Plot10 : MonoBehaviour
                                     Destroy(currentInstance);
                                     RemoveClones();
                                 }
-                                currentInstance = Instantiate(Prefab) as GameObject;
+                                currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
                                 RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
                                 if (rtam != null) rtam.Target = Btn1;
@@ -217,7 +217,7 @@ public class Plot10 : MonoBehaviour
                                     Destroy(currentInstance);
                                     RemoveClones();
                                 }
-                                currentInstance = Instantiate(Prefab) as GameObject;
+                                currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
                                 RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
                                 if (rtam != null) rtam.Target = Btn2;
@@ -250,7 +250,7 @@ public class Plot10 : MonoBehaviour
                                     Destroy(currentInstance);
                                     RemoveClones();
                                 }
-                                currentInstance = Instantiate(Prefab) as GameObject;
+                                currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
                                 RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
                                 if (rtam != null) rtam.Target = Btn4;

@@ -73,7 +73,7 @@ public class Plot2 : MonoBehaviour
                                     Destroy(currentInstance);
                                     RemoveClones();
                                 }
-                                currentInstance = Instantiate(Prefab) as GameObject;
+                                currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
                                 RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
                                 if (rtam != null) rtam.Target = Btn1;

@@ -92,7 +92,7 @@ public class Plot3 : MonoBehaviour
                                     Destroy(currentInstance);
                                     RemoveClones();
                                 }
-                                currentInstance = Instantiate(Prefab) as GameObject;
+                                currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
                                 RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
                                 if (rtam != null) rtam.Target = Btn1;
@@ -125,7 +125,7 @@ public class Plot3 : MonoBehaviour
                                     Destroy(currentInstance);
                                     RemoveClones();
                                 }
-                                currentInstance = Instantiate(Prefab) as GameObject;
+                                currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
                                 RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
                                 if (rtam != null) rtam.Target = Btn2;
@@ -158,7 +158,7 @@ public class Plot3 : MonoBehaviour
                                     Destroy(currentInstance);
                                     RemoveClones();
                                 }
-                                currentInstance = Instantiate(Prefab) as GameObject;
+                                currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
                                 RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
                                 if (rtam != null) rtam.Target = Btn3;
