@@ -106,8 +106,8 @@ public class Plot1 : MonoBehaviour
                                 // RFX1_Target it is aimed at the chosen button.
                                 currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
-                                RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
-                                if (rtam != null) rtam.Target = Btn1;
+                                RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                                if (rxTarget != null) rxTarget.Target = Btn1;
                                 // Advancing Status immediately makes this case stop matching, so
                                 // the effect fires only once per choice even if the gaze stays
                                 // put.
@@ -140,8 +140,8 @@ public class Plot1 : MonoBehaviour
                                 }
                                 currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
-                                RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
-                                if (rtam != null) rtam.Target = Btn2;
+                                RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                                if (rxTarget != null) rxTarget.Target = Btn2;
                                 Status = 2;
                             }
                             else iSelectCount++;
@@ -171,8 +171,8 @@ public class Plot1 : MonoBehaviour
                                 }
                                 currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
-                                RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
-                                if (rtam != null) rtam.Target = Btn3;
+                                RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                                if (rxTarget != null) rxTarget.Target = Btn3;
                                 // Both choices at Status 1 lead to the same step, so either one
                                 // unlocks the doors.
                                 Status = 2;
@@ -205,8 +205,8 @@ public class Plot1 : MonoBehaviour
                                 }
                                 currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
-                                RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
-                                if (rtam != null) rtam.Target = Btn4;
+                                RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                                if (rxTarget != null) rxTarget.Target = Btn4;
                                 Status = 3;
                             }
                             else iSelectCount++;
@@ -237,8 +237,8 @@ public class Plot1 : MonoBehaviour
                                 }
                                 currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
-                                RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
-                                if (rtam != null) rtam.Target = Btn5;
+                                RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                                if (rxTarget != null) rxTarget.Target = Btn5;
                                 Status = 3;
                             }
                             else iSelectCount++;

@@ -93,8 +93,8 @@ public class Plot10 : MonoBehaviour
                                 }
                                 currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
-                                RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
-                                if (rtam != null) rtam.Target = Btn1;
+                                RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                                if (rxTarget != null) rxTarget.Target = Btn1;
                                 Status = 1;
                             }
                             else iSelectCount++;
@@ -124,8 +124,8 @@ public class Plot10 : MonoBehaviour
                                 }
                                 currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
-                                RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
-                                if (rtam != null) rtam.Target = Btn2;
+                                RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                                if (rxTarget != null) rxTarget.Target = Btn2;
                                 Status = 1;
                             }
                             else iSelectCount++;
@@ -155,8 +155,8 @@ public class Plot10 : MonoBehaviour
                                 }
                                 currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
-                                RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
-                                if (rtam != null) rtam.Target = Btn3;
+                                RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                                if (rxTarget != null) rxTarget.Target = Btn3;
                                 Status = 1;
                             }
                             else iSelectCount++;
@@ -187,8 +187,8 @@ public class Plot10 : MonoBehaviour
                                 }
                                 currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
-                                RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
-                                if (rtam != null) rtam.Target = Btn1;
+                                RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                                if (rxTarget != null) rxTarget.Target = Btn1;
                                 Status = 1;
                             }
                             else iSelectCount++;
@@ -219,8 +219,8 @@ public class Plot10 : MonoBehaviour
                                 }
                                 currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
-                                RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
-                                if (rtam != null) rtam.Target = Btn2;
+                                RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                                if (rxTarget != null) rxTarget.Target = Btn2;
                                 Status = 1;
                             }
                             else iSelectCount++;
@@ -252,8 +252,8 @@ public class Plot10 : MonoBehaviour
                                 }
                                 currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
-                                RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
-                                if (rtam != null) rtam.Target = Btn4;
+                                RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                                if (rxTarget != null) rxTarget.Target = Btn4;
                                 // Status 3 ends all choices in this scene, and the audio position
                                 // is saved so the next scene can resume from it.
                                 Status = 3;

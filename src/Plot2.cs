@@ -75,8 +75,8 @@ public class Plot2 : MonoBehaviour
                                 }
                                 currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
-                                RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
-                                if (rtam != null) rtam.Target = Btn1;
+                                RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                                if (rxTarget != null) rxTarget.Target = Btn1;
                                 Status = 1;
                             }
                             else iSelectCount++;

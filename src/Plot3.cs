@@ -94,8 +94,8 @@ public class Plot3 : MonoBehaviour
                                 }
                                 currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
-                                RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
-                                if (rtam != null) rtam.Target = Btn1;
+                                RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                                if (rxTarget != null) rxTarget.Target = Btn1;
                                 // Moving to Status 1 unlocks the two door choices and stops this
                                 // case from firing again.
                                 Status = 1;
@@ -127,8 +127,8 @@ public class Plot3 : MonoBehaviour
                                 }
                                 currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
-                                RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
-                                if (rtam != null) rtam.Target = Btn2;
+                                RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                                if (rxTarget != null) rxTarget.Target = Btn2;
                                 // Both doors advance to Status 2, where no further choice in this
                                 // scene matches.
                                 Status = 2;
@@ -160,8 +160,8 @@ public class Plot3 : MonoBehaviour
                                 }
                                 currentInstance = Instantiate(Prefab);
                                 currentInstance.gameObject.transform.position = this.transform.position;
-                                RFX1_Target rtam = currentInstance.GetComponent<RFX1_Target>();
-                                if (rtam != null) rtam.Target = Btn3;
+                                RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                                if (rxTarget != null) rxTarget.Target = Btn3;
                                 Status = 2;
                             }
                             else iSelectCount++;

@@ -115,10 +115,10 @@ using UnityEngine;
                             currentInstance = Instantiate(Prefab);
                             currentInstance.gameObject.transform.position = transform.position;
 
-                            RFX1_Target t = currentInstance.GetComponent<RFX1_Target>();
-                            if (t != null)
+                            RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                            if (rxTarget != null)
                             {
-                                t.Target = Btn1;
+                                rxTarget.Target = Btn1;
                             }
                             // Moving past 0 disables this case, so the effect fires once per
                             // stage.
@@ -152,10 +152,10 @@ using UnityEngine;
                             currentInstance = Instantiate(Prefab);
                             currentInstance.gameObject.transform.position = transform.position;
 
-                            RFX1_Target t = currentInstance.GetComponent<RFX1_Target>();
-                            if (t != null)
+                            RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                            if (rxTarget != null)
                             {
-                                t.Target = Btn2;
+                                rxTarget.Target = Btn2;
                             }
                             Status = 2;
                         }
@@ -189,10 +189,10 @@ using UnityEngine;
                             currentInstance = Instantiate(Prefab);
                             currentInstance.gameObject.transform.position = transform.position;
 
-                            RFX1_Target t = currentInstance.GetComponent<RFX1_Target>();
-                            if (t != null)
+                            RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                            if (rxTarget != null)
                             {
-                                t.Target = Btn3;
+                                rxTarget.Target = Btn3;
                             }
                             Status = 2;
                         }
@@ -226,10 +226,10 @@ using UnityEngine;
                             currentInstance = Instantiate(Prefab);
                             currentInstance.gameObject.transform.position = transform.position;
 
-                            RFX1_Target t = currentInstance.GetComponent<RFX1_Target>();
-                            if (t != null)
+                            RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                            if (rxTarget != null)
                             {
-                                t.Target = Btn4;
+                                rxTarget.Target = Btn4;
                             }
                             Status = 3;
                         }

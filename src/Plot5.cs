@@ -102,10 +102,10 @@ using UnityEngine;
                             currentInstance = Instantiate(Prefab);
                             currentInstance.gameObject.transform.position = transform.position;
 
-                            RFX1_Target t = currentInstance.GetComponent<RFX1_Target>();
-                            if (t != null)
+                            RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                            if (rxTarget != null)
                             {
-                                t.Target = Btn1;
+                                rxTarget.Target = Btn1;
                             }
                             // Stage moves on once, so this option cannot fire twice.
                             Status = 1;
@@ -138,10 +138,10 @@ using UnityEngine;
                             currentInstance = Instantiate(Prefab);
                             currentInstance.gameObject.transform.position = transform.position;
 
-                            RFX1_Target t = currentInstance.GetComponent<RFX1_Target>();
-                            if (t != null)
+                            RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                            if (rxTarget != null)
                             {
-                                t.Target = Btn2;
+                                rxTarget.Target = Btn2;
                             }
                             Status = 2;
                         }
@@ -174,10 +174,10 @@ using UnityEngine;
                             currentInstance = Instantiate(Prefab);
                             currentInstance.gameObject.transform.position = transform.position;
 
-                            RFX1_Target t = currentInstance.GetComponent<RFX1_Target>();
-                            if (t != null)
+                            RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                            if (rxTarget != null)
                             {
-                                t.Target = Btn3;
+                                rxTarget.Target = Btn3;
                             }
                             Status = 2;
                         }
@@ -213,10 +213,10 @@ using UnityEngine;
                             currentInstance = Instantiate(Prefab);
                             currentInstance.gameObject.transform.position = transform.position;
 
-                            RFX1_Target t = currentInstance.GetComponent<RFX1_Target>();
-                            if (t != null)
+                            RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                            if (rxTarget != null)
                             {
-                                t.Target = Btn4;
+                                rxTarget.Target = Btn4;
                             }
                             Status = 3;
                         }

@@ -104,10 +104,10 @@ using UnityEngine;
                             currentInstance = Instantiate(Prefab);
                             currentInstance.gameObject.transform.position = transform.position;
 
-                            RFX1_Target t = currentInstance.GetComponent<RFX1_Target>();
-                            if (t != null)
+                            RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                            if (rxTarget != null)
                             {
-                                t.Target = Btn1;
+                                rxTarget.Target = Btn1;
                             }
                             // Leaving stage 0 closes this option, so it fires once.
                             Status = 1;
@@ -140,10 +140,10 @@ using UnityEngine;
                             currentInstance = Instantiate(Prefab);
                             currentInstance.gameObject.transform.position = transform.position;
 
-                            RFX1_Target t = currentInstance.GetComponent<RFX1_Target>();
-                            if (t != null)
+                            RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                            if (rxTarget != null)
                             {
-                                t.Target = Btn2;
+                                rxTarget.Target = Btn2;
                             }
                             Status = 2;
                         }
@@ -177,10 +177,10 @@ using UnityEngine;
                             currentInstance = Instantiate(Prefab);
                             currentInstance.gameObject.transform.position = transform.position;
 
-                            RFX1_Target t = currentInstance.GetComponent<RFX1_Target>();
-                            if (t != null)
+                            RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                            if (rxTarget != null)
                             {
-                                t.Target = Btn3;
+                                rxTarget.Target = Btn3;
                             }
                             Status = 2;
                         }
@@ -235,10 +235,10 @@ using UnityEngine;
                             currentInstance = Instantiate(Prefab);
                             currentInstance.gameObject.transform.position = transform.position;
 
-                            RFX1_Target t = currentInstance.GetComponent<RFX1_Target>();
-                            if (t != null)
+                            RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                            if (rxTarget != null)
                             {
-                                t.Target = Btn4;
+                                rxTarget.Target = Btn4;
                             }
                             Status = 3;
                         }

@@ -111,10 +111,10 @@ public class Plot7 : MonoBehaviour
                             currentInstance = Instantiate(Prefab);
                             currentInstance.gameObject.transform.position = transform.position;
 
-                            RFX1_Target t = currentInstance.GetComponent<RFX1_Target>();
-                            if (t != null)
+                            RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                            if (rxTarget != null)
                             {
-                                t.Target = Btn1;
+                                rxTarget.Target = Btn1;
                             }
                             // Stage advances once, closing this option.
                             Status = 1;
@@ -147,10 +147,10 @@ public class Plot7 : MonoBehaviour
                             currentInstance = Instantiate(Prefab);
                             currentInstance.gameObject.transform.position = transform.position;
 
-                            RFX1_Target t = currentInstance.GetComponent<RFX1_Target>();
-                            if (t != null)
+                            RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                            if (rxTarget != null)
                             {
-                                t.Target = Btn2;
+                                rxTarget.Target = Btn2;
                             }
                             Status = 2;
                         }
@@ -182,10 +182,10 @@ public class Plot7 : MonoBehaviour
                             currentInstance = Instantiate(Prefab);
                             currentInstance.gameObject.transform.position = transform.position;
 
-                            RFX1_Target t = currentInstance.GetComponent<RFX1_Target>();
-                            if (t != null)
+                            RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                            if (rxTarget != null)
                             {
-                                t.Target = Btn3;
+                                rxTarget.Target = Btn3;
                             }
                             Status = 2;
                         }
@@ -219,10 +219,10 @@ public class Plot7 : MonoBehaviour
                             currentInstance = Instantiate(Prefab);
                             currentInstance.gameObject.transform.position = transform.position;
 
-                            RFX1_Target t = currentInstance.GetComponent<RFX1_Target>();
-                            if (t != null)
+                            RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                            if (rxTarget != null)
                             {
-                                t.Target = Btn4;
+                                rxTarget.Target = Btn4;
                             }
                             Status = 2;
                         }
@@ -256,10 +256,10 @@ public class Plot7 : MonoBehaviour
                             currentInstance = Instantiate(Prefab);
                             currentInstance.gameObject.transform.position = transform.position;
 
-                            RFX1_Target t = currentInstance.GetComponent<RFX1_Target>();
-                            if (t != null)
+                            RFX1_Target rxTarget = currentInstance.GetComponent<RFX1_Target>();
+                            if (rxTarget != null)
                             {
-                                t.Target = Btn5;
+                                rxTarget.Target = Btn5;
                             }
                             Status = 3;
                         }
