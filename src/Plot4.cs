@@ -294,12 +294,12 @@ using UnityEngine;
     /// </summary>
     private void RemoveClones()
     {
-        GameObject[] cloneB3s = GameObject.FindObjectsOfType<GameObject>();
-        foreach (GameObject cloneB3 in cloneB3s)
+        GameObject[] allObjects = GameObject.FindObjectsOfType<GameObject>();
+        foreach (GameObject obj in allObjects)
         {
-            if (cloneB3.name.Contains("(Clone)"))
+            if (obj.name.Contains("(Clone)"))
             {
-                Destroy(cloneB3);
+                Destroy(obj);
             }
         }
     }

@@ -299,12 +299,12 @@ public class Plot7 : MonoBehaviour
     private void RemoveClones()
     {
         // Scans the whole scene and destroys every object named with "(Clone)".
-        GameObject[] cloneB3s = GameObject.FindObjectsOfType<GameObject>();
-        foreach (GameObject cloneB3 in cloneB3s)
+        GameObject[] allObjects = GameObject.FindObjectsOfType<GameObject>();
+        foreach (GameObject obj in allObjects)
         {
-            if (cloneB3.name.Contains("(Clone)"))
+            if (obj.name.Contains("(Clone)"))
             {
-                Destroy(cloneB3);
+                Destroy(obj);
             }
         }
     }
