@@ -77,9 +77,7 @@ public class PlotMenu : MonoBehaviour
         if (Physics.Raycast(transform.position, transform.TransformDirection(Vector3.forward), out hit, Mathf.Infinity, layerMask))
         {
             Debug.DrawRay(transform.position, transform.TransformDirection(Vector3.forward) * hit.distance, Color.yellow);
-            string sTag;
-            sTag = hit.transform.gameObject.tag;
-            switch (sTag)
+            switch (hit.transform.gameObject.tag)
             {
                 case "BTN1":
                     if (Status == 0)
