@@ -123,12 +123,8 @@ public class PlotMenu : MonoBehaviour
                             }
                             else iSelectCount++;
                         }
-                        break;
                     }
-                    else
-                    {
-                        break;
-                    }
+                    break;
                 case "BTN2":
                     if (Status == 0)
                     {
@@ -159,12 +155,8 @@ public class PlotMenu : MonoBehaviour
                             }
                             else iSelectCount++;
                         }
-                        break;
                     }
-                    else
-                    {
-                        break;
-                    }
+                    break;
                 case "BTN3":
                     if (Status == 0)
                     {
@@ -196,12 +188,8 @@ public class PlotMenu : MonoBehaviour
                             }
                             else iSelectCount++;
                         }
-                        break;
                     }
-                    else
-                    {
-                        break;
-                    }
+                    break;
                 case "離開":
                     if (Status == 0)
                     {
@@ -232,12 +220,8 @@ public class PlotMenu : MonoBehaviour
                             }
                             else iSelectCount++;
                         }
-                        break;
                     }
-                    else
-                    {
-                        break;
-                    }
+                    break;
                 case "關於":
                     if (Status == 0)
                     {
@@ -269,12 +253,8 @@ public class PlotMenu : MonoBehaviour
                             }
                             else iSelectCount++;
                         }
-                        break;
                     }
-                    else
-                    {
-                        break;
-                    }
+                    break;
                 default:
                     iBtnSelect = 0;
                     break;

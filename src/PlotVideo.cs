@@ -76,12 +76,8 @@ public class PlotVideo : MonoBehaviour
                             }
                             else iSelectCount++;
                         }
-                        break;
                     }
-                    else
-                    {
-                        break;
-                    }
+                    break;
                 default:
                     iBtnSelect = 0;
                     break;
