@@ -20,12 +20,9 @@ public class EyeSpeed : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float nowY, num;
-        nowY = transform.position.y;
-        num = nowY - startY;
         // Speed follows rise since Start. Rising 10 units with speedScale 5 gives 2, and below the
         // start it goes negative.
-        aspeed = num/speedScale;
+        aspeed = (transform.position.y - startY) / speedScale;
         anim.speed = aspeed;
 
     }
