@@ -66,9 +66,8 @@ using UnityEngine;
 
     void Update()
     {
-        int layerMask;
         // Bit 8 set then inverted, so the ray hits every layer except layer 8.
-        layerMask = 1 << 8;
+        int layerMask = 1 << 8;
         layerMask = ~layerMask;
 
         // Resets every button to its idle sprite each frame, so only the one gazed at this frame

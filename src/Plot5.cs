@@ -59,9 +59,8 @@ using UnityEngine;
 
     void Update()
     {
-        int layerMask;
         // All layers except layer 8 are hit by the gaze ray.
-        layerMask = 1 << 8;
+        int layerMask = 1 << 8;
         layerMask = ~layerMask;
 
         // Highlights are rebuilt every frame from idle, so a sprite stays lit only while gazed at.

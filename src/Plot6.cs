@@ -61,9 +61,8 @@ using UnityEngine;
 
     void Update()
     {
-        int layerMask;
         // Layer 8 is left out of the gaze ray; every other layer can be hit.
-        layerMask = 1 << 8;
+        int layerMask = 1 << 8;
         layerMask = ~layerMask;
 
         // All buttons go idle first so only the current target is highlighted.

@@ -69,8 +69,7 @@ public class Plot7 : MonoBehaviour
 
     void Update()
     {
-        int layerMask;
-        layerMask = 1 << 8;
+        int layerMask = 1 << 8;
         // Every layer but 8 can be hit by the ray.
         layerMask = ~layerMask;
 

@@ -12,9 +12,8 @@ public class UpdateBoard : MonoBehaviour
     // Awake runs before every Start, so Collector.Start shows the saved markers after this reset
     void Awake()
     {
-        int n;
         // Marker must be at least as long as Box, or this loop throws.
-        for (n = 0; n < Box.Length; n++)
+        for (int n = 0; n < Box.Length; n++)
         {
             Box[n].gameObject.SetActive(true);
             Marker[n].gameObject.SetActive(false);
