@@ -96,7 +96,7 @@ namespace UnityEngine
                     Send(invoke.owner, invoke.method);
                 }
             }
-            foreach (var component in scene.Where(o => o.activeSelf).SelectMany(o => o.components).ToList())
+            foreach (var component in ActiveComponents().ToList())
             {
                 (component as Animator)?.Advance(deltaTime);
                 (component as AudioSource)?.Advance(deltaTime);
@@ -133,8 +133,10 @@ namespace UnityEngine
             coroutines.Add(coroutine);
         }
 
-        internal static IEnumerable<Collider> Colliders() =>
-            scene.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<Collider>());
+        /// <summary>The components of the scene's active objects.</summary>
+        static IEnumerable<Component> ActiveComponents() => scene.Where(o => o.activeSelf).SelectMany(o => o.components);
+
+        internal static IEnumerable<Collider> Colliders() => ActiveComponents().OfType<Collider>();
 
         internal static bool Live(Component component) =>
             component.gameObject.activeSelf && !component.gameObject.destroyed
@@ -174,7 +176,6 @@ namespace UnityEngine
             }
         }
 
-        static List<MonoBehaviour> Behaviours() =>
-            scene.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        static List<MonoBehaviour> Behaviours() => ActiveComponents().OfType<MonoBehaviour>().ToList();
     }
 }
